@@ -324,7 +324,7 @@ public class GameManager : MonoBehaviour
 	{
 		if(startTimer>1)
 		{
-			if(player.phase==PlayerController.RunPhase.Stop)
+			if(player.phase==PlayerController.RunPhase.ToStart)
 			{
 				player.phase=PlayerController.RunPhase.Attention;
 				if(startTimer>1.5)

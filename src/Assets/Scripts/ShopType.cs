@@ -1,0 +1,6 @@
+// The part of the swimmer that a materials shop dresses.
+public enum ShopType
+{
+	Cap,
+	Suit
+}
