@@ -1,0 +1,111 @@
+// The scenes, built in code as the scene files would hold them: 0 the menu, 1 the race, 2 the balance and ads test.
+// Art is left out: swimmers are bare objects, materials blank ones with a name.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+	// The materials of each shop, indexed by ShopType; the race dresses its swimmers from them too.
+	public static readonly Material[][] shopMaterials = { Materials("Cap"), Materials("Suit") };
+
+	static Material[] Materials(string part)
+	{
+		string[] colours = { "White", "Red", "Blue", "Gold" };
+		return Array.ConvertAll(colours, colour => new Material { name = colour + " " + part });
+	}
+
+	static GameObject Obj(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent);
+		go.transform.localPosition = new Vector3(x, y, z);
+		return go;
+	}
+
+	static T Make<T>(string name, Transform parent = null) where T : Component, new()
+	{
+		return Obj(name, parent).AddComponent<T>();
+	}
+
+	// A swimmer: per ShopType a child with a Renderer and a ShopRendererHelper.
+	static GameObject Swimmer(string name, Transform parent, float x)
+	{
+		GameObject swimmer = Obj(name, parent, x);
+		foreach (ShopType type in Enum.GetValues<ShopType>())
+		{
+			GameObject part = Obj(type.ToString(), swimmer.transform);
+			part.AddComponent<Renderer>();
+			ShopRendererHelper helper = part.AddComponent<ShopRendererHelper>();
+			helper.shopType = type;
+			helper.availableMaterials = shopMaterials[(int)type];
+		}
+		return swimmer;
+	}
+
+	public static void Menu()
+	{
+		GameObject camPosStart = Obj("CamPosStart", null, 4f, 2f, -10f);
+		Make<Camera>("Main Camera").transform.position = camPosStart.transform.position;
+		MenuManager menu = Make<MenuManager>("MenuManager");
+		menu.camposstart = camPosStart;
+		menu.characters = new Character[3];
+		for (int i = 0; i < menu.characters.Length; i++)
+		{
+			Transform camPos = Obj("CamPos" + i, null, i * 4f, 1.5f, -4f).transform;
+			menu.characters[i] = new Character { go = Swimmer("Swimmer" + i, null, i * 4f), price = i * 500, camPos = camPos };
+		}
+		menu.moneyText = Make<Text>("Money");
+		menu.levelText = Make<Text>("Level");
+		menu.price = Make<Text>("Price");
+		menu.buyOrSelectButton = Make<Button>("BuyOrSelect");
+		menu.btnBuyText = Make<Text>("BuyText", menu.buyOrSelectButton.transform);
+		menu.racesTime = new Text[4];
+		menu.racesSelection = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			menu.racesTime[i] = Make<Text>("RaceTime" + i);
+			menu.racesSelection[i] = Make<Image>("Race" + i + "Selected").gameObject;
+		}
+		menu.pricesSkills = new[] { 100, 150, 200, 300, 400, 500, 650, 800, 1000, 1200 };
+		menu.staminaLvl = new int[1];
+		menu.speedLvl = new int[1];
+		menu.dashLvl = new int[1];
+		menu.startspeedLvl = new int[1];
+		menu.staminaBar = Bar("Stamina", out menu.staminaPrice);
+		menu.speedBar = Bar("Speed", out menu.speedPrice);
+		menu.dashBar = Bar("Recovery", out menu.dashPrice);
+		menu.startspeedBar = Bar("StartSpeed", out menu.startspeedPrice);
+		foreach (ShopType type in Enum.GetValues<ShopType>())
+		{
+			MaterialsShop shop = Make<MaterialsShop>(type + "Shop");
+			shop.shopType = type;
+			shop.items = Array.ConvertAll(shopMaterials[(int)type], material => new ShopItem { material = material });
+			for (int i = 0; i < shop.items.Length; i++)
+			{
+				shop.items[i].price = i * 100;
+			}
+			shop.renderers = Array.ConvertAll(menu.characters, character => character.go.transform.GetChild((int)type).GetComponent<ShopRendererHelper>());
+			shop.buttonBuy = Obj(type + "Buy", shop.transform);
+			shop.button = Make<Button>(type + "Button", shop.transform);
+			shop.buttonText = Make<Text>(type + "ButtonText", shop.button.transform);
+			shop.price = Make<Text>(type + "Price", shop.buttonBuy.transform);
+		}
+	}
+
+	static Bar Bar(string skill, out Text price)
+	{
+		Bar bar = Make<Bar>(skill + "Bar");
+		bar.gameObject.AddComponent<Image>();
+		price = Make<Text>(skill + "Price");
+		return bar;
+	}
+
+	public static void Race()
+	{
+	}
+
+	public static void BalanceTest()
+	{
+	}
+}
