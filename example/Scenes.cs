@@ -1,6 +1,7 @@
 // The scenes, built in code as the scene files would hold them: 0 the menu, 1 the race, 2 the balance and ads test.
 // Art is left out: swimmers are bare objects, materials blank ones with a name.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -103,6 +104,79 @@ public static class Scenes
 
 	public static void Race()
 	{
+		GameManager manager = Make<GameManager>("GameManager");
+		manager.gameObject.AddComponent<AudioSource>();
+		manager.camBox = Obj("CamBox").transform;
+		GameObject sideCamera = Obj("SideCamera", null, -12f, 6f, 25f);
+		sideCamera.transform.rotation = Quaternion.Euler(new Vector3(20f, 90f, 0f));
+		manager.cams = new[] { Make<Camera>("FollowCamera", manager.camBox).gameObject, sideCamera };
+		manager.cams[0].transform.localPosition = new Vector3(0f, 3f, -6f);
+		manager.cams[0].transform.localRotation = Quaternion.Euler(new Vector3(10f, -15f, 0f));
+		sideCamera.AddComponent<Camera>();
+		// The prefabs: one a menu swimmer, under an inactive holder, so that they neither wake nor show.
+		GameObject prefabs = Obj("Prefabs");
+		GameObject[] models = new GameObject[3];
+		for (int i = 0; i < models.Length; i++)
+		{
+			models[i] = Swimmer("Model" + i, prefabs.transform, 0f);
+			models[i].AddComponent<Animator>();
+		}
+		prefabs.SetActive(false);
+		manager.raceTracks = new Transform[4];
+		manager.runners = new PlayerController[4];
+		for (int i = 0; i < 4; i++)
+		{
+			manager.raceTracks[i] = Obj("Track" + i, null, i * 3f).transform;
+			Obj("FarWall" + i, manager.raceTracks[i], 0f, 0f, 50f);
+			PlayerController runner = Obj("Runner" + i, null, i * 3f, 0.5f).AddComponent<PlayerController>();
+			runner.gameObject.AddComponent<AudioSource>();
+			runner.isBot = i < 3;
+			runner.splashSounds = new[] { new AudioClip() };
+			runner.models = models;
+			GameObject body = Obj("Body", runner.transform);
+			body.AddComponent<BotBorderChecker>();
+			body.AddComponent<RotateAnimationFix>();
+			Obj("Splash", runner.transform).AddComponent<BuoyancyForce>();
+			Obj("NameTag", runner.transform, 0f, 1.5f).AddComponent<Billboard>();
+			manager.runners[i] = runner;
+		}
+		manager.names = new List<string> { "Anna", "Boris", "Chen", "Dana", "Emil" };
+		manager.disRaces = new[] { 100, 200, 300, 600 };
+		manager.wndGame = Obj("GameWindow");
+		Transform game = manager.wndGame.transform;
+		manager.startTimerText = Make<Text>("StartTimer", Obj("StartPanel", game).transform);
+		manager.startImage = Make<Image>("StartImage", game);
+		manager.disTraveled = Make<Slider>("Distance", game);
+		manager.staminaBar = Make<Image>("Stamina", game);
+		manager.timeText = Make<Text>("Time", game);
+		manager.startButton = Make<Button>("StartButton", game);
+		manager.controllPanel = Obj("ControlPanel", game);
+		manager.btnRunLeft = Make<Button>("RunLeft", manager.controllPanel.transform);
+		manager.btnRunRight = Make<Button>("RunRight", manager.controllPanel.transform);
+		manager.btnRunLeft.interactable = manager.btnRunRight.interactable = false;
+		manager.controllPanel.SetActive(false);
+		manager.tapRun1 = Obj("TapLeft", game);
+		manager.tapRun2 = Obj("TapRight", game);
+		manager.tap = Obj("Tap", game);
+		manager.successImage = Make<Image>("Success", game);
+		manager.failedImage = Make<Image>("Failed", game);
+		manager.wndWin = Obj("WinWindow");
+		Transform win = manager.wndWin.transform;
+		manager.raceTimeText = Make<Text>("RaceTime", win);
+		manager.raceRewardText = Make<Text>("Reward", win);
+		manager.winnersNames = new Text[3];
+		manager.winnersStats = new Text[3];
+		for (int i = 0; i < 3; i++)
+		{
+			manager.winnersNames[i] = Make<Text>("Winner" + (i + 1), win);
+			manager.winnersStats[i] = Make<Text>("Stats" + (i + 1), win);
+		}
+		manager.wndWin.SetActive(false);
+		manager.wndLose = Obj("LoseWindow");
+		manager.wndLose.SetActive(false);
+		manager.windowTutorial = Obj("Tutorial");
+		manager.windowTutorial.SetActive(false);
+		Obj("Water").AddComponent<DynamicWater>();
 	}
 
 	public static void BalanceTest()

@@ -382,7 +382,7 @@ public class MenuManager : MonoBehaviour
 			money-=pricesSkills[startspeedLvl[0]];
 			startspeedLvl[0]++;
 			GBNHZshow.Instance.Show("upgrade");
-			LANRIDORFlurry.Instance.pSetEventKeyVal("Upgrade Recovery Lvl ",startspeedLvl[0].ToString());
+			LANRIDORFlurry.Instance.pSetEventKeyVal("Upgrade Start Speed Lvl ",startspeedLvl[0].ToString());
 			Save();
 			}
 			break;
