@@ -2,6 +2,7 @@
 // Art is left out: swimmers are bare objects, materials blank ones with a name.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -181,5 +182,22 @@ public static class Scenes
 
 	public static void BalanceTest()
 	{
+		TestAds testAds = Make<TestAds>("TestAds");
+		Serialized(testAds, "loadingPanel", Make<Image>("LoadingPanel").gameObject);
+		Serialized(testAds, "charText", Make<Text>("CharText"));
+		Serialized(testAds, "bookId", "balance");
+		ClickBehaviour click = Make<ClickBehaviour>("ClickBehaviour");
+		click.clickObject = testAds.gameObject;
+		click.clickFunction = "Reward";
+		Make<SceneSwaper>("SceneSwaper");
+		AdsActivator activator = Make<AdsActivator>("AdsActivator");
+		activator.ads = new[] { Make<Image>("Ad").gameObject };
+		activator.ads[0].SetActive(false);
+	}
+
+	// A private field that the scene file fills ([SerializeField]).
+	static void Serialized(object component, string field, object value)
+	{
+		component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
 	}
 }
