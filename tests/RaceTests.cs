@@ -133,7 +133,7 @@ public class RaceTests
 	{
 		Race(0, ("money", 40));
 		Dive();
-		for (int tap = 0; !Play.Named("WinWindow").activeSelf; tap++)
+		for (int tap = 0; tap < 600 && !Play.Named("WinWindow").activeSelf; tap++)
 		{
 			Play.Type("GameManager AddSpeed " + (tap % 2 == 0), "wait 0.5");
 		}
