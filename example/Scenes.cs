@@ -108,12 +108,12 @@ public static class Scenes
 		GameManager manager = Make<GameManager>("GameManager");
 		manager.gameObject.AddComponent<AudioSource>();
 		manager.camBox = Obj("CamBox").transform;
+		GameObject followCamera = Obj("FollowCamera", manager.camBox, 0f, 3f, -6f);
+		followCamera.transform.localRotation = Quaternion.Euler(new Vector3(10f, -15f, 0f));
 		GameObject sideCamera = Obj("SideCamera", null, -12f, 6f, 25f);
 		sideCamera.transform.rotation = Quaternion.Euler(new Vector3(20f, 90f, 0f));
-		manager.cams = new[] { Make<Camera>("FollowCamera", manager.camBox).gameObject, sideCamera };
-		manager.cams[0].transform.localPosition = new Vector3(0f, 3f, -6f);
-		manager.cams[0].transform.localRotation = Quaternion.Euler(new Vector3(10f, -15f, 0f));
-		sideCamera.AddComponent<Camera>();
+		manager.cams = new[] { followCamera, sideCamera };
+		Array.ForEach(manager.cams, cam => cam.AddComponent<Camera>());
 		// The prefabs: one a menu swimmer, under an inactive holder, so that they neither wake nor show.
 		GameObject prefabs = Obj("Prefabs");
 		GameObject[] models = new GameObject[3];
