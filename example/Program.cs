@@ -66,9 +66,10 @@ public static class Program
 				foreach (MonoBehaviour behaviour in go.transform.GetComponentsInChildren<MonoBehaviour>())
 				{
 					MethodInfo method = behaviour.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance);
-					if (behaviour.gameObject == go && method != null && method.GetParameters().Length == words.Length - 2)
+					ParameterInfo[] parameters = method?.GetParameters();
+					if (behaviour.gameObject == go && parameters != null && parameters.Length == words.Length - 2)
 					{
-						object[] arguments = words.Length > 2 ? new[] { Convert.ChangeType(words[2], method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) } : null;
+						object[] arguments = words.Length > 2 ? new[] { Convert.ChangeType(words[2], parameters[0].ParameterType, CultureInfo.InvariantCulture) } : null;
 						method.Invoke(behaviour, arguments);
 						return;
 					}
