@@ -19,7 +19,7 @@ public class PlayerController : MonoBehaviour
 	public int idRunner;
 
 	[Header("Parameters")]
-	public PlayerController.RunPhase phase = PlayerController.RunPhase.ToStart;
+	public RunPhase phase = RunPhase.ToStart;
 
 	public float dash;
 
@@ -106,7 +106,7 @@ public class PlayerController : MonoBehaviour
     private void Awake()
 	{
 		this.audioSource = base.GetComponent<AudioSource>();
-		this.audioSource.clip = this.splashSounds.RandomItem<AudioClip>();
+		this.audioSource.clip = this.splashSounds.RandomItem();
 		this.dontClick = true;
 		this.attentionDelay = UnityEngine.Random.Range(0f, 0.75f);
 		this.marchDelay = UnityEngine.Random.Range(0f, 0.5f);
@@ -118,29 +118,29 @@ public class PlayerController : MonoBehaviour
 		this.lastPosition = base.transform.position;
 		if (this.isBot)
 		{
-			UnityEngine.Object.FindObjectOfType<BotBorderChecker>().pc = this;
+			FindObjectOfType<BotBorderChecker>().pc = this;
 			this.modelId = UnityEngine.Random.Range(0, this.models.Length);
 		}
 		else
 		{
 			this.modelId = PlayerPrefs.GetInt("modelId");
 		}
-		this.wModel = UnityEngine.Object.Instantiate<GameObject>(this.models[this.modelId], base.transform.position, base.transform.rotation);
+		this.wModel = Instantiate(this.models[this.modelId], base.transform.position, base.transform.rotation);
 		this.wModel.transform.SetParent(base.GetComponentInChildren<BotBorderChecker>().transform);
 		this.wModel.transform.localPosition = Vector3.zero;
 		this.wModel.transform.localRotation = Quaternion.identity;
 		this.anim = this.wModel.GetComponent<Animator>();
 		this.dash = 2f;
-		this.tempoMin = (1f + 0.2f * (float)this.startspeedlevel) * this.skillLevel;
+		this.tempoMin = (1f + 0.2f * this.startspeedlevel) * this.skillLevel;
 		this.tempoCurrent = this.tempoMin;
-		this.speed = (1f + 0.1f * (float)this.speedLevel) * this.skillLevel;
+		this.speed = (1f + 0.1f * this.speedLevel) * this.skillLevel;
 		this.tempoMax = this.tempoMin + this.speed;
 		this.staminaMax = 100;
-		this.staminaspend = (11f - 0.5f * (float)this.staminaLevel) * this.skillLevel;
-		this.jumpSpeed = 1f - 0.1f * (float)this.jumpSpeedLevel;
-		this.initResetTimer = 5f - 0.2f * (float)this.dashLevel;
+		this.staminaspend = (11f - 0.5f * this.staminaLevel) * this.skillLevel;
+		this.jumpSpeed = 1f - 0.1f * this.jumpSpeedLevel;
+		this.initResetTimer = 5f - 0.2f * this.dashLevel;
 		this.ResetTimer = this.initResetTimer;
-		this.staminaCurrent = (float)this.staminaMax;
+		this.staminaCurrent = this.staminaMax;
 		this.animationRotationFix = base.GetComponentInChildren<RotateAnimationFix>();
 		this.waterSplashes = base.GetComponentsInChildren<BuoyancyForce>();
 		this.InitializeShopItems();
@@ -160,7 +160,7 @@ public class PlayerController : MonoBehaviour
 				if (this.attentionDelay <= 0f)
 				{
 					this.attention = false;
-					this.phase = PlayerController.RunPhase.Attention;
+					this.phase = RunPhase.Attention;
 				}
 			}
 			if (this.march)
@@ -169,16 +169,16 @@ public class PlayerController : MonoBehaviour
 				if (this.marchDelay <= 0f)
 				{
 					this.march = false;
-					this.phase = PlayerController.RunPhase.March;
+					this.phase = RunPhase.March;
 					base.StartCoroutine(this.Dash());
 					base.StartCoroutine(this.BotSpeed());
 				}
 			}
-			if (this.dash > 0f && this.phase == PlayerController.RunPhase.March)
+			if (this.dash > 0f && this.phase == RunPhase.March)
 			{
 				this.dash -= Time.deltaTime / 1.5f;
 			}
-			if ((float)this.staminaCurrent < (float)this.staminaMax && this.ResetTimer < 0f)
+			if (this.staminaCurrent < this.staminaMax && this.ResetTimer < 0f)
 			{
 				this.ResetTimer = this.initResetTimer;
 				this.staminaCurrent += this.staminaspend;
@@ -186,23 +186,23 @@ public class PlayerController : MonoBehaviour
 		}
 		else
 		{
-			if (this.dash > 0f && this.phase == PlayerController.RunPhase.March)
+			if (this.dash > 0f && this.phase == RunPhase.March)
 			{
 				this.dash -= Time.deltaTime / 1.5f;
 			}
-			if ((float)this.staminaCurrent < (float)this.staminaMax && this.dontClick)
+			if (this.staminaCurrent < this.staminaMax && this.dontClick)
 			{
 				this.staminaCurrent += this.staminaspend * Time.deltaTime;
 			}
 		}
 		switch (this.phase)
 		{
-		case PlayerController.RunPhase.ToStart:
+		case RunPhase.ToStart:
 			break;
-		case PlayerController.RunPhase.Attention:
+		case RunPhase.Attention:
 			this.anim.SetInteger("runPhase", 1);
 			break;
-		case PlayerController.RunPhase.March:
+		case RunPhase.March:
 			this.UpdateTempo();
 			this.relativePos = this.wayPoints[this.idWayPoint].position - base.transform.position;
 			this.rotation = Quaternion.LookRotation(this.relativePos);
@@ -212,7 +212,7 @@ public class PlayerController : MonoBehaviour
 			{
 				if (Vector3.Distance(base.transform.position, this.wayPoints[this.idWayPoint].position) < 1.2f && !this.once)
 				{
-					this.phase = PlayerController.RunPhase.Reversing;
+					this.phase = RunPhase.Reversing;
 					GameManager.Instance.EndRace(this);
 					this.once = true;
 					this.anim.SetTrigger("endRace");
@@ -225,13 +225,13 @@ public class PlayerController : MonoBehaviour
 				{
 					GameManager.Instance.QueryReverse();
 				}
-				this.phase = PlayerController.RunPhase.AwaitForReverse;
+				this.phase = RunPhase.AwaitForReverse;
 			}
 			this.distanceTravelled += Vector3.Distance(base.transform.position, this.lastPosition);
 			this.lastPosition = base.transform.position;
 			this.anim.SetInteger("runPhase", 2);
 			break;
-		case PlayerController.RunPhase.AwaitForReverse:
+		case RunPhase.AwaitForReverse:
 			if (this.tempoCurrent > this.tempoMin)
 			{
 				this.tempoCurrent -= Time.deltaTime * 4f;
@@ -244,8 +244,8 @@ public class PlayerController : MonoBehaviour
 			}
 			else
 			{
-				float num = Vector3.Distance(base.transform.position, this.wayPoints[this.idWayPoint].position);
-				if (num < 1.2f || (this.isBot && num < 1.2f + UnityEngine.Random.Range(0f, 0.8f)))
+				float distance = Vector3.Distance(base.transform.position, this.wayPoints[this.idWayPoint].position);
+				if (distance < 1.2f || (this.isBot && distance < 1.2f + UnityEngine.Random.Range(0f, 0.8f)))
 				{
 					this.Reverse();
 					GameManager.Instance.ApplyReverse();
@@ -256,7 +256,7 @@ public class PlayerController : MonoBehaviour
 		this.anim.SetFloat("tempo", this.tempoCurrent / this.tempoMax);
 		if (this.march)
 		{
-			this.audioSource.clip = this.splashSounds.RandomItem<AudioClip>();
+			this.audioSource.clip = this.splashSounds.RandomItem();
 		}
 	}
 
@@ -273,7 +273,7 @@ public class PlayerController : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		while (!this.once)
 		{
-			if ((float)this.staminaCurrent >= 10f)
+			if (this.staminaCurrent >= 10f)
 			{
 				this.tempoCurrent = this.tempoMax;
 				if (this.tempoCurrent > this.tempoMax)
@@ -285,12 +285,11 @@ public class PlayerController : MonoBehaviour
 			float time = UnityEngine.Random.Range(0.55f, 0.65f) - this.tempoCurrent / (this.tempoMax * 2f);
 			yield return new WaitForSeconds(time);
 		}
-		yield break;
 	}
 
 	public void March()
 	{
-		this.phase = PlayerController.RunPhase.March;
+		this.phase = RunPhase.March;
 		base.StartCoroutine(this.Dash());
 	}
 
@@ -305,7 +304,7 @@ public class PlayerController : MonoBehaviour
 			this.once = true;
 			this.anim.SetTrigger("endRace");
 		}
-		this.phase = PlayerController.RunPhase.Reversing;
+		this.phase = RunPhase.Reversing;
 		base.StartCoroutine(this.ReverseCoroutine());
 	}
 
@@ -321,7 +320,6 @@ public class PlayerController : MonoBehaviour
 			base.transform.position = currPos;
 			yield return 0;
 		}
-		yield break;
 	}
 
 	private IEnumerator ReverseCoroutine()
@@ -339,21 +337,18 @@ public class PlayerController : MonoBehaviour
 		while (distance > 1f);
 		if (!this.once)
 		{
-			this.idWayPoint = ((!this.reverse) ? 1 : 0);
+			this.idWayPoint = (this.reverse ? 0 : 1);
 			this.animationRotationFix.FixModelRotation();
-			this.phase = PlayerController.RunPhase.March;
-			this.dash = (this.tempoCurrent / this.tempoMax + 0.05f * (float)this.speedLevel) * this.skillLevel;
+			this.phase = RunPhase.March;
+			this.dash = (this.tempoCurrent / this.tempoMax + 0.05f * this.speedLevel) * this.skillLevel;
 		}
-		yield break;
 	}
 
 	private IEnumerator RaceEndCoroutine()
 	{
-		BuoyancyForce[] array = this.waterSplashes;
-		for (int i = 0; i < array.Length; i++)
+		foreach (BuoyancyForce waterSplash in this.waterSplashes)
 		{
-			BuoyancyForce x = array[i];
-            x.enabled = false;
+			waterSplash.enabled = false;
 		}
         float random = UnityEngine.Random.Range(60f, 120f);
 		Vector3 rot = base.transform.localEulerAngles;
@@ -363,20 +358,18 @@ public class PlayerController : MonoBehaviour
 			base.transform.localEulerAngles = rot;
 			yield return 0;
 		}
-		yield break;
 	}
 
 	public void InitializeShopItems()
 	{
-		ShopRendererHelper[] componentsInChildren = base.GetComponentsInChildren<ShopRendererHelper>();
-		foreach (ShopRendererHelper shopRendererHelper in componentsInChildren)
+		foreach (ShopRendererHelper shopRendererHelper in base.GetComponentsInChildren<ShopRendererHelper>())
 		{
-			int num = UnityEngine.Random.Range(0, shopRendererHelper.availableMaterials.Length);
+			int itemIndex = UnityEngine.Random.Range(0, shopRendererHelper.availableMaterials.Length);
 			if (!this.isBot)
 			{
-				num = PlayerPrefs.GetInt("materialsShop" + shopRendererHelper.shopType + "_selectedItem");
+				itemIndex = PlayerPrefs.GetInt("materialsShop" + shopRendererHelper.shopType + "_selectedItem");
 			}
-			shopRendererHelper.SetMaterial(shopRendererHelper.availableMaterials[num]);
+			shopRendererHelper.SetMaterial(shopRendererHelper.availableMaterials[itemIndex]);
 		}
 	}
 }
