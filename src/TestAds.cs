@@ -30,20 +30,19 @@ public class TestAds : MonoBehaviour
 	private void Start()
 	{
 		loadingPanel.SetActive(true);
-		LANRIDORCloud.FetchBook(bookId, new Action<string, bool>(OnLoad));
-		GBNHZinit.AddOnLoadListener(new Action<bool>(OnAdsLoad));
+		LANRIDORCloud.FetchBook(bookId, OnLoad);
+		GBNHZinit.AddOnLoadListener(OnAdsLoad);
 		charText.text = "Загрузка данных..\n";
     }
 
 	private void OnDestroy()
 	{
-		GBNHZinit.RemoveOnLoadListener(new Action<bool>(OnAdsLoad));
+		GBNHZinit.RemoveOnLoadListener(OnAdsLoad);
 	}
 
 	private void OnAdsLoad(bool ok)
 	{
-        string text = this.charText.text;
-		this.charText.text = text + ((!ok) ? "Не загружены данные по Crosspromo и Youtube\n" : "Загружены данные по Crosspromo и Youtube\n");
+		this.charText.text += ok ? "Загружены данные по Crosspromo и Youtube\n" : "Не загружены данные по Crosspromo и Youtube\n";
 		this.adsLoaded = true;
 		if (this.balanceLoaded)
 		{
@@ -51,26 +50,22 @@ public class TestAds : MonoBehaviour
 		}
 	}
 
-	private void OnLoad(string id, bool succsess)
+	private void OnLoad(string id, bool success)
 	{
 		if (id == bookId)
 		{
-			TestAds.CharInfo[] array = LANRIDORCloud.ReadSheet<TestAds.CharInfo>(bookId, "characters");
-			if (array != null)
+			CharInfo[] characters = LANRIDORCloud.ReadSheet<CharInfo>(bookId, "characters");
+			if (characters != null)
 			{
-				string text = this.charText.text;
-				this.charText.text = text + ((!succsess) ? "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n" : "Облако доступно\nЗагружены данные из <b>облака</b>\n");
-				for (int i = 0; i < array.Length; i++)
+				this.charText.text += success ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
+				for (int i = 0; i < characters.Length; i++)
 				{
-					Text charText = this.charText;
-					string text2 = charText.text;
-					charText.text = text2 + i.ToString() + " - " + array[i].name + " (" + array[i].age + ") <color=red>" + array[i].health + "</color>\n";
+					this.charText.text += i + " - " + characters[i].name + " (" + characters[i].age + ") <color=red>" + characters[i].health + "</color>\n";
 				}
 			}
 			else
 			{
-				string text3 = this.charText.text;
-				this.charText.text = text3 + ((!succsess) ? "<color=red>Облако недоступно</color>\nДанных в файле нет\n" : "Облако доступно\nДанных нет\n");
+				this.charText.text += success ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
 			}
 			this.balanceLoaded = true;
 			if (this.adsLoaded)
