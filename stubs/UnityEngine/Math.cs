@@ -208,6 +208,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = (float)Math.PI / 180f;
+
 		public static float Sqrt(float f)
 		{
 			return (float)Math.Sqrt(f);

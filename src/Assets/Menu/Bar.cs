@@ -8,7 +8,7 @@ public class Bar : MonoBehaviour
 	{
 		set
 		{
-			base.GetComponent<Image>().fillAmount = (float)value / 10f;
+			base.GetComponent<Image>().fillAmount = value / 10f;
 		}
 	}
 }
