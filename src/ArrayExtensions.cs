@@ -10,49 +10,49 @@ public static class ArrayExtensions
 
 	public static T[] RandomArray<T>(this T[] array, int count)
 	{
-		T[] array2 = new T[count];
+		T[] result = new T[count];
 		for (int i = 0; i < count; i++)
 		{
 			if (count < array.Length)
 			{
-				T t = array.RandomItem<T>();
-				while (array2.Contains(t))
+				T item = array.RandomItem();
+				while (result.Contains(item))
 				{
-					t = array.RandomItem<T>();
+					item = array.RandomItem();
 				}
-				array2[i] = t;
+				result[i] = item;
 			}
 			else
 			{
-				array2[i] = array.RandomItem<T>();
+				result[i] = array.RandomItem();
 			}
 		}
-		return array2;
+		return result;
 	}
 
 	public static T[] RandomArray<T>(this T[] array, int count, bool canRepeat)
 	{
-		T[] array2 = new T[count];
+		T[] result = new T[count];
 		for (int i = 0; i < count; i++)
 		{
 			if (count < array.Length)
 			{
-				T t = array.RandomItem<T>();
+				T item = array.RandomItem();
 				if (!canRepeat)
 				{
-					while (array2.Contains(t))
+					while (result.Contains(item))
 					{
-						t = array.RandomItem<T>();
+						item = array.RandomItem();
 					}
 				}
-				array2[i] = t;
+				result[i] = item;
 			}
 			else
 			{
-				array2[i] = array.RandomItem<T>();
+				result[i] = array.RandomItem();
 			}
 		}
-		return array2;
+		return result;
 	}
 
 	public static bool Contains<T>(this T[] array, T obj)

@@ -19,7 +19,6 @@ public class RotateAnimationFix : MonoBehaviour
 	{
 		yield return 0;
 		base.transform.localEulerAngles += Vector3.up * 180f;
-		yield break;
 	}
 
 	private IEnumerator Fix()
@@ -33,6 +32,5 @@ public class RotateAnimationFix : MonoBehaviour
 			yield return 0;
 		}
         base.transform.localEulerAngles = Vector3.zero;
-		yield break;
 	}
 }
