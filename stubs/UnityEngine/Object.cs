@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Object, GameObject, Component, Behaviour, MonoBehaviour, coroutines):
-// Unity is not rebuilt; this keeps what the game's scripts call, with Unity's rules where the game's jobs rest on them.
+// Unity is not rebuilt; this keeps what the game's scripts call, with Unity's rules where the game relies on them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
