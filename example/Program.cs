@@ -35,6 +35,7 @@ public static class Program
 		{
 			return;
 		}
+		GameObject first = Host.Objects.Count > 0 ? Host.Objects[0] : null;
 		switch (words[0])
 		{
 		case "wait":
@@ -54,6 +55,11 @@ public static class Program
 			Click(words);
 			Host.Step(Frame);
 			break;
+		}
+		// A scene that the command loaded shows its first frame (Start, Update) before the player can click in it.
+		if (Host.Objects.Count > 0 && !ReferenceEquals(Host.Objects[0], first))
+		{
+			Host.Step(Frame);
 		}
 	}
 

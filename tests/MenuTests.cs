@@ -95,6 +95,8 @@ public class MenuTests
 		Play.Type("MenuManager ChangeLevel 1", "MenuManager StartGame");
 		Assert.Equal(1, PlayerPrefs.GetInt("level"));
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+		Play.Type("GameManager SetTimeScale 1");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]

@@ -165,7 +165,7 @@ public class RaceTests
 		Assert.Equal(1f, Vector3.Dot(near.forward, camera - near.position) / Vector3.Distance(camera, near.position), 3);
 		Assert.True(far.localScale.x > near.localScale.x);
 
-		Play.Type("GameManager LoadLevel 0", "MenuManager StartGame", "wait 1");
+		Play.Type("GameManager LoadLevel 0", "MenuManager StartGame", "wait 0.95");
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 		Assert.Equal("4", Play.Text("StartTimer"));
 	}
