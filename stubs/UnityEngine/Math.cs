@@ -115,7 +115,7 @@ namespace UnityEngine
 
 		public static Quaternion Euler(Vector3 euler)
 		{
-			float r = 0.017453292f * 0.5f;
+			float r = Mathf.Deg2Rad * 0.5f;
 			Quaternion qx = new Quaternion((float)Math.Sin(euler.x * r), 0f, 0f, (float)Math.Cos(euler.x * r));
 			Quaternion qy = new Quaternion(0f, (float)Math.Sin(euler.y * r), 0f, (float)Math.Cos(euler.y * r));
 			Quaternion qz = new Quaternion(0f, 0f, (float)Math.Sin(euler.z * r), (float)Math.Cos(euler.z * r));
